@@ -1,0 +1,59 @@
+using System;
+using System.Collections;
+using System.Collections.Specialized;
+
+namespace Zallatix.Collections
+{
+	/// <summary>
+	/// Comparers keyed by display name, readable by index in insertion order or by name.
+	/// </summary>
+	public class NamedComparerCollection : NameObjectCollectionBase
+	{
+
+		public void Add(string name,IComparer comparer)
+		{
+			this.BaseAdd(name,comparer); 
+		}
+
+		public IComparer this[int index]
+		{
+			get
+			{
+				return (IComparer)BaseGet(index);
+			}
+			set
+			{
+				BaseSet(index,value);
+			}
+		}
+
+		public IComparer this[string name]
+		{
+			get
+			{
+				return (IComparer)BaseGet(name);
+			}
+			set
+			{
+				BaseSet(name,value);
+			}
+		}
+	
+		public string GetName(IComparer comparer)
+		{
+			string result = null;
+			string[] keys = this.BaseGetAllKeys();
+			foreach(string key in keys)
+			{
+				// Returns the first key whose comparer equals the argument, or null if none;
+				// throws on a key whose value is null.
+				if(this[key].Equals(comparer))
+				{
+					result = key;
+					break;
+				}
+			}
+			return result;
+		}
+	}
+}
