@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+using Zallatix.Windows.Forms;
+
+public class BrowserTests
+{
+	private readonly string _directory = Dialogs.NewDirectory();
+
+	[Fact]
+	public void ListsFoldersFirstThenFilesWithDateAndSize()
+	{
+		Dialogs.MakeFile( _directory, "a.txt", 6 );
+		Dialogs.MakeFile( _directory, "b.txt", 1234 );
+		Directory.CreateDirectory( Path.Combine( _directory, "z" ) );
+		FileSystemBrowser dialog = new FileSystemBrowser();
+		dialog.InitialDirectory = _directory;
+		List<string> rows = null;
+
+		Assert.Equal( DialogResult.Cancel, Dialogs.Run( dialog, delegate { rows = Dialogs.Rows( dialog ); } ) );
+		Assert.Equal( new[] { "z", "a.txt|03/07/24|6B", "b.txt|03/07/24|1.23K" }, rows );
+	}
+
+	[Fact]
+	public void PickingAParentInTheLocationDropdownListsIt()
+	{
+		Dialogs.MakeFile( _directory, "a.txt", 1 );
+		string sub = Directory.CreateDirectory( Path.Combine( _directory, "sub" ) ).FullName;
+		Dialogs.MakeFile( sub, "inner.txt", 1 );
+		FileSystemBrowser dialog = new FileSystemBrowser();
+		dialog.InitialDirectory = sub;
+		Dialogs.Run( dialog, delegate
+		{
+			DecoratedDropdown location = Dialogs.Controls<DecoratedDropdown>( dialog )[ 0 ];
+			Assert.Equal( "sub", location.Text );
+			Assert.Equal( new[] { "inner.txt|03/07/24|1B" }, Dialogs.Rows( dialog ) );
+
+			Dialogs.Pick( location, Path.GetFileName( _directory ) );
+
+			Assert.False( location.DropdownControl.Control.Visible );
+			Assert.Equal( Path.GetFileName( _directory ), location.Text );
+			Assert.Equal( new[] { "sub", "a.txt|03/07/24|1B" }, Dialogs.Rows( dialog ) );
+		} );
+	}
+
+	[Fact]
+	public void PickingSizeInTheSortDropdownOrdersFilesBySize()
+	{
+		Dialogs.MakeFile( _directory, "a.txt", 300 );
+		Dialogs.MakeFile( _directory, "b.txt", 100 );
+		Dialogs.MakeFile( _directory, "c.txt", 200 );
+		Directory.CreateDirectory( Path.Combine( _directory, "y" ) );
+		FileSystemBrowser dialog = new FileSystemBrowser();
+		dialog.InitialDirectory = _directory;
+		Dialogs.Run( dialog, delegate
+		{
+			DropdownLabel sort = Dialogs.Controls<DropdownLabel>( dialog )[ 1 ];
+			Assert.Equal( "Name", sort.Text );
+
+			Dialogs.Pick( sort, "Size" );
+
+			Assert.Equal( "Size", sort.Text );
+			Assert.Equal( new[] { "y", "b.txt|03/07/24|100B", "c.txt|03/07/24|200B", "a.txt|03/07/24|300B" }, Dialogs.Rows( dialog ) );
+		} );
+	}
+
+	[Theory]
+	[InlineData( false, new[] { "a.txt|03/07/24|1B" } )]
+	[InlineData( true, new[] { ".hidden|03/07/24|1B", "a.txt|03/07/24|1B" } )]
+	public void HiddenFilesAreListedOnlyWithShowHiddenContent( bool showHidden, string[] expected )
+	{
+		Dialogs.MakeFile( _directory, "a.txt", 1 );
+		File.SetAttributes( Dialogs.MakeFile( _directory, ".hidden", 1 ), FileAttributes.Hidden );
+		FileSystemBrowser dialog = new FileSystemBrowser();
+		dialog.InitialDirectory = _directory;
+		dialog.ShowHiddenContent = showHidden;
+		Dialogs.Run( dialog, delegate { Assert.Equal( expected, Dialogs.Rows( dialog ) ); } );
+	}
+
+	[Theory]
+	[InlineData( 999, "999B" )]
+	[InlineData( 1234, "1.23K" )]
+	[InlineData( 56789, "56.7K" )]
+	[InlineData( 123456, "123K" )]
+	[InlineData( 1234567, "1.23M" )]
+	public void SizeTextKeepsThreeDigitsPlacedByDigitCount( int size, string expected )
+	{
+		FileInfo file = new FileInfo( Dialogs.MakeFile( _directory, "f", size ) );
+		Assert.Equal( expected, new FileSystemBrowserListViewItemFactory().CreateListViewItem( file ).SubItems[ 2 ].Text );
+	}
+}
