@@ -237,6 +237,7 @@ namespace Zallatix.Windows.Forms
 
 			// Starts at the root of the device.
 			InitialDirectory = @"\";
+			this.FileMask = "*.*";
 			this.ShowHiddenContent = false;
 			this.ShowSystemContent = false;
 			this.SingleClickSelection = true;
@@ -564,7 +565,6 @@ namespace Zallatix.Windows.Forms
 			this._buttonNewFolder.ImageIndex = 0;
 			this._buttonProperties.ImageIndex = 1;
 			this._buttonDelete.ImageIndex = 2;
-			this.FileMask = "*.*";
 			
 
 			// initialize the dropdowns.

@@ -173,11 +173,10 @@ namespace Zallatix.Windows.Forms
 		/// </summary>
 		protected virtual void TypeFilter_SelectedIndexChanged( object sender, EventArgs args )
 		{
-			// The Visible check means selection changes made before the dialog is shown do not
-			// redraw the listing.
+			// A selection made before the dialog is shown sets the mask; the first listing uses it.
+			FileMask = this._filterMasks[ comboBoxType.SelectedIndex ];
 			if( Visible )
 			{
-				FileMask = this._filterMasks[ comboBoxType.SelectedIndex ];
 				this.DisplayDirectory( this.CurrentDirectory );
 			}
 		}

@@ -79,6 +79,27 @@ public class BrowserTests
 	}
 
 	[Theory]
+	[InlineData( 1 )]
+	[InlineData( 2 )]
+	public void TheTypeBoxChoosesTheMaskFromTheFirstListingOn( int filterIndex )
+	{
+		string[] textFiles = { "a.txt|03/07/24|1B" };
+		string[] allFiles = { "a.txt|03/07/24|1B", "b.log|03/07/24|1B" };
+		Dialogs.MakeFile( _directory, "a.txt", 1 );
+		Dialogs.MakeFile( _directory, "b.log", 1 );
+		OpenFileBrowser dialog = new OpenFileBrowser();
+		dialog.InitialDirectory = _directory;
+		dialog.Filter = "Text Files|*.txt|All Files|*.*";
+		dialog.FilterIndex = filterIndex;
+		Dialogs.Run( dialog, delegate
+		{
+			Assert.Equal( filterIndex == 1 ? textFiles : allFiles, Dialogs.Rows( dialog ) );
+			Dialogs.Controls<ComboBox>( dialog )[ 0 ].SelectedIndex = 2 - filterIndex;
+			Assert.Equal( filterIndex == 1 ? allFiles : textFiles, Dialogs.Rows( dialog ) );
+		} );
+	}
+
+	[Theory]
 	[InlineData( 999, "999B" )]
 	[InlineData( 1234, "1.23K" )]
 	[InlineData( 56789, "56.7K" )]
