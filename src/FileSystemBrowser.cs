@@ -25,6 +25,7 @@ namespace Zallatix.Windows.Forms
 		private FileSystemToolbarImageList _toolbarImageList;
 
 		private MenuItem menuItem1;
+		private MenuItem menuItem2;
 		private bool _singleClickSelection;
 		private bool _showSystemFileSystemContent;
 		private bool _showHiddenFileSystemContent;
@@ -98,9 +99,9 @@ namespace Zallatix.Windows.Forms
 		/// </summary>
 		protected virtual object SelectedElement
 		{
-			// Returns the focused list item, not its tagged file system object; null when the
-			// focused item is not a TaggableListViewItem.
-			get{return this.ListView.FocusedItem as TaggableListViewItem;}
+			// Returns the selected list item, not its tagged file system object; null when none is
+			// selected or it is not a TaggableListViewItem.
+			get{return this.ListView.SelectedItems.Count == 0 ? null : this.ListView.SelectedItems[0] as TaggableListViewItem;}
 		}
 
 		/// <summary>
@@ -595,6 +596,16 @@ namespace Zallatix.Windows.Forms
 			this.DialogResult = DialogResult.Cancel;
 		}
 
+		/// <summary>
+		/// Handles the OK menu item by dismissing the dialog with an OK result.
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void menuItem2_Click(object sender, System.EventArgs e)
+		{
+			this.DialogResult = DialogResult.OK;
+		}
+
 		#region event definition
 		protected delegate void FileSystemElementSelectedHandler(object sender,FileSystemInfo info);
 		protected event FileSystemElementSelectedHandler FileSystemElementSelected
@@ -641,14 +652,20 @@ namespace Zallatix.Windows.Forms
 
 			// Menu Items Initilization
 			this.menuItem1 = new MenuItem();
+			this.menuItem2 = new MenuItem();
 			
 
 			//Menu initialization
 			this._menu.MenuItems.Add(menuItem1);
+			this._menu.MenuItems.Add(menuItem2);
 
 			// menuItem1
 			this.menuItem1.Text = "Cancel";
 			this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
+
+			// menuItem2
+			this.menuItem2.Text = "OK";
+			this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
 
 			// initialization of the toolbar 
 			

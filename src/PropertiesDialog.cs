@@ -30,6 +30,7 @@ namespace Zallatix.Windows.Forms
 		private System.Windows.Forms.Panel panelName;
 		private System.Windows.Forms.Panel panelLocationSize;
 		protected System.Windows.Forms.MainMenu _menu;
+		private System.Windows.Forms.MenuItem menuItem1;
 		#endregion
 
 		/// <summary>
@@ -130,6 +131,7 @@ namespace Zallatix.Windows.Forms
 		private void InitializeComponent()
 		{
 			this._menu = new MainMenu();
+			this.menuItem1 = new System.Windows.Forms.MenuItem();
 			// components
 			this.labelName = new System.Windows.Forms.Label();
 			this.textBoxName = new System.Windows.Forms.TextBox();
@@ -263,11 +265,26 @@ namespace Zallatix.Windows.Forms
 			this.Controls.Add( panelName );
 			this.Controls.Add( panelDates );
 			
+			// 
+			// menuItem1
+			// 
+			this.menuItem1.Text = "OK";
+			this.menuItem1.Click += new System.EventHandler( this.menuItem1_Click );
+			this._menu.MenuItems.Add( menuItem1 );
+
 			// sets the menu
 			this.Menu = this._menu;
 			// sets the title
 
 			this.Text = "Properties";
+		}
+
+		/// <summary>
+		/// Handles the OK menu item by closing the dialog with an OK result.
+		/// </summary>
+		private void menuItem1_Click( object sender, System.EventArgs e )
+		{
+			this.DialogResult = DialogResult.OK;
 		}
 		#endregion
 	}

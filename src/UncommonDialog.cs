@@ -126,6 +126,7 @@ namespace Zallatix.Windows.Forms
 		{
 			this._menu = new MainMenu();
 			this._toolbar = new ToolBar();
+			this._toolbar.Dock = DockStyle.Bottom;
 			this.Controls.Add(_toolbar);
 			this.Menu = _menu;
 			this.Text = "UncommonDialog";

@@ -122,13 +122,55 @@ internal static class Dialogs
 	}
 
 	/// <summary>
-	/// Activates the list's row with that name, as a tap does.
+	/// Selects and focuses the list's row with that name, as a tap does.
+	/// </summary>
+	public static ListView Tap( Form dialog, string name )
+	{
+		ListView list = Controls<ListView>( dialog )[ 0 ];
+		ListViewItem item = list.FindItemWithText( name );
+		item.Selected = true;
+		item.Focused = true;
+		return list;
+	}
+
+	/// <summary>
+	/// Taps the list's row with that name and activates it.
 	/// </summary>
 	public static void Activate( Form dialog, string name )
 	{
-		ListView list = Controls<ListView>( dialog )[ 0 ];
-		list.FindItemWithText( name ).Focused = true;
-		Raise( list, "OnItemActivate", EventArgs.Empty );
+		Raise( Tap( dialog, name ), "OnItemActivate", EventArgs.Empty );
+	}
+
+	/// <summary>
+	/// Clicks the toolbar button at that position: 0 New Folder, 1 Delete, 2 Properties.
+	/// </summary>
+	public static void ClickToolbar( Form dialog, int button )
+	{
+		ToolBar toolbar = Controls<ToolBar>( dialog )[ 0 ];
+		Raise( toolbar, "OnButtonClick", new ToolBarButtonClickEventArgs( toolbar.Buttons[ button ] ) );
+	}
+
+	/// <summary>
+	/// Runs the steps on the form with that title once it is shown, such as a dialog that a
+	/// click opens and waits for.
+	/// </summary>
+	public static void WhenShown( string title, Action<Form> steps )
+	{
+		Timer timer = new Timer();
+		timer.Interval = 50;
+		timer.Tick += delegate
+		{
+			foreach( Form form in Application.OpenForms )
+			{
+				if( form.Text == title && form.Visible )
+				{
+					timer.Stop();
+					steps( form );
+					return;
+				}
+			}
+		};
+		timer.Start();
 	}
 
 	/// <summary>
