@@ -27,6 +27,7 @@ public static class Example
 			dialog = file;
 		}
 		dialog.InitialDirectory = args[ 1 ];
+		dialog.FormBorderStyle = FormBorderStyle.None;
 		dialog.StartPosition = FormStartPosition.Manual;
 		dialog.Bounds = Screen.PrimaryScreen.WorkingArea;
 		dialog.ShowNewFolderButton = true;
