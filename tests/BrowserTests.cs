@@ -23,16 +23,17 @@ public class BrowserTests
 	}
 
 	[Fact]
-	public void PickingAParentInTheLocationDropdownListsIt()
+	public void TappingAFolderEntersItAndPickingAParentInTheLocationDropdownListsThat()
 	{
 		Dialogs.MakeFile( _directory, "a.txt", 1 );
 		string sub = Directory.CreateDirectory( Path.Combine( _directory, "sub" ) ).FullName;
 		Dialogs.MakeFile( sub, "inner.txt", 1 );
 		FileSystemBrowser dialog = new FileSystemBrowser();
-		dialog.InitialDirectory = sub;
+		dialog.InitialDirectory = _directory;
 		Dialogs.Run( dialog, delegate
 		{
 			DecoratedDropdown location = Dialogs.Controls<DecoratedDropdown>( dialog )[ 0 ];
+			Dialogs.Activate( dialog, "sub" );
 			Assert.Equal( "sub", location.Text );
 			Assert.Equal( new[] { "inner.txt|03/07/24|1B" }, Dialogs.Rows( dialog ) );
 
