@@ -24,6 +24,7 @@ namespace Zallatix.Windows.Forms
 			this._dropdown = dropdown;
 			this._control = new TreeView();
 			this._control.Visible = false;
+			// The subclasses size the tree to its nodes measured in the dropdown's font.
 			this._control.Font = dropdown.Font;
 			this._control.BorderStyle = BorderStyle.FixedSingle;
 			this._control.Scrollable = false;
