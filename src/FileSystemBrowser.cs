@@ -191,7 +191,11 @@ namespace Zallatix.Windows.Forms
 		public bool ShowSorter
 		{
 			get{return this._showSorter;}
-			set{this._showSorter = value;}
+			set
+			{
+				this._showSorter = value;
+				this._dropdownFilter.Visible = value;
+			}
 		}
 		/// <summary>
 		/// flags whether or not to show hidden content.
@@ -378,6 +382,8 @@ namespace Zallatix.Windows.Forms
 			FileSystemInfo info = null;
 	
 			info = item.Tag as FileSystemInfo;
+			if(info != null && this._fileSystemElementSelectedHandler != null)
+				this._fileSystemElementSelectedHandler(this, info);
 			if(info != null && info is DirectoryInfo)
 			{
 				// Setting the directory rebuilds the location tree; firing ContentChanged then

@@ -124,6 +124,7 @@ namespace Zallatix.Windows.Forms
 
 			if ( Filter != null )
 			{
+				comboBoxType.Items.Clear();
 				split = Filter.Split( '|' );
 				len = split.Length;
 				_filterNames = new string[ len / 2 ];
@@ -147,6 +148,7 @@ namespace Zallatix.Windows.Forms
 				// fill up comboBoxType with items
 				foreach( string typefilter in this._filterNames )
 					comboBoxType.Items.Add( typefilter );
+				FilterIndex = FilterIndex;
 			}
 		}
 
@@ -174,6 +176,9 @@ namespace Zallatix.Windows.Forms
 		protected virtual void TypeFilter_SelectedIndexChanged( object sender, EventArgs args )
 		{
 			// A selection made before the dialog is shown sets the mask; the first listing uses it.
+			// Clearing the box leaves no entry chosen, which is passed over.
+			if( comboBoxType.SelectedIndex < 0 )
+				return;
 			FileMask = this._filterMasks[ comboBoxType.SelectedIndex ];
 			if( Visible )
 			{
@@ -213,6 +218,7 @@ namespace Zallatix.Windows.Forms
 			this._filterIndex = 1;
 			this._filterNames = null;
 			this._filterMasks = null;
+			ProcessFilter();
 			SingleClickSelection = true;
 		}
 

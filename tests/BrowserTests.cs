@@ -101,6 +101,66 @@ public class BrowserTests
 	}
 
 	[Theory]
+	[InlineData( "All Files", "All Files", "a.txt,b.log" )]
+	[InlineData( "Logs", "Logs,All Files", "b.log", "Logs|*.log|All Files|*.*" )]
+	[InlineData( "All Files", "Text Files,All Files", "a.txt,b.log", "2", "Text Files|*.txt|All Files|*.*" )]
+	[InlineData( "Logs", "Logs", "b.log", "Text Files|*.txt|All Files|*.*", "Logs|*.log", "1" )]
+	public void TheTypeBoxShowsAndOffersOnlyTheCurrentFilterWithTheTypeTheListFollows( string shown, string offered, string listed, params string[] settings )
+	{
+		Dialogs.MakeFile( _directory, "a.txt", 1 );
+		Dialogs.MakeFile( _directory, "b.log", 1 );
+		OpenFileBrowser dialog = new OpenFileBrowser();
+		dialog.InitialDirectory = _directory;
+		foreach( string setting in settings )
+		{
+			int index;
+			if( int.TryParse( setting, out index ) )
+				dialog.FilterIndex = index;
+			else
+				dialog.Filter = setting;
+		}
+		Dialogs.Run( dialog, delegate
+		{
+			ComboBox type = Dialogs.Controls<ComboBox>( dialog )[ 0 ];
+			List<string> entries = new List<string>();
+			foreach( object entry in type.Items )
+				entries.Add( entry.ToString() );
+			Assert.Equal( shown, type.Text );
+			Assert.Equal( offered, string.Join( ",", entries ) );
+			Assert.Equal( listed, string.Join( ",", Dialogs.Rows( dialog ).ConvertAll( row => row.Split( '|' )[ 0 ] ) ) );
+		} );
+	}
+
+	[Fact]
+	public void ShowSorterFalseHidesTheSortDropdown()
+	{
+		FileSystemBrowser dialog = new FileSystemBrowser();
+		dialog.InitialDirectory = _directory;
+		dialog.ShowSorter = false;
+		Dialogs.Run( dialog, delegate { Assert.False( Dialogs.Controls<DropdownLabel>( dialog )[ 1 ].Visible ); } );
+	}
+
+	[Fact]
+	public void ASubclassIsToldOfTheFolderThatATapEnters()
+	{
+		string sub = Directory.CreateDirectory( Path.Combine( _directory, "sub" ) ).FullName;
+		SelectionWatcher dialog = new SelectionWatcher();
+		dialog.InitialDirectory = _directory;
+		Dialogs.Run( dialog, delegate { Dialogs.Activate( dialog, "sub" ); } );
+		Assert.Equal( sub, dialog.Selected.FullName );
+	}
+
+	private class SelectionWatcher : FileSystemBrowser
+	{
+		public FileSystemInfo Selected;
+
+		public SelectionWatcher()
+		{
+			this.FileSystemElementSelected += delegate( object sender, FileSystemInfo info ) { this.Selected = info; };
+		}
+	}
+
+	[Theory]
 	[InlineData( 999, "999B" )]
 	[InlineData( 1234, "1.23K" )]
 	[InlineData( 56789, "56.7K" )]
