@@ -322,7 +322,7 @@ namespace Zallatix.Windows.Forms
 		{
 			// Always uses the name "New Folder"; CreateDirectory does nothing if that folder
 			// already exists.
-			Directory.CreateDirectory(this.CurrentDirectory.FullName + @"\"+"New Folder");
+			Directory.CreateDirectory(Path.Combine(this.CurrentDirectory.FullName, "New Folder"));
 			DisplayDirectory(CurrentDirectory);
 		}
 		
@@ -341,10 +341,16 @@ namespace Zallatix.Windows.Forms
 				result = MessageBox.Show("Are you sure you want to delete " + element.Name ,"Delete",MessageBoxButtons.YesNo,MessageBoxIcon.Question,MessageBoxDefaultButton.Button2);
 				if(result == DialogResult.Yes)
 				{
-					// Delete is not caught, so a failure such as a non-empty directory escapes
-					// from the click handler.
-					element.Delete();
-					DisplayDirectory(CurrentDirectory);
+					// A failure such as a folder that still holds files keeps the item and shows why.
+					try
+					{
+						element.Delete();
+						DisplayDirectory(CurrentDirectory);
+					}
+					catch(IOException exception)
+					{
+						MessageBox.Show(exception.Message, "Delete");
+					}
 				}
 			}
 		}
@@ -559,6 +565,8 @@ namespace Zallatix.Windows.Forms
 			this.ListView.Location = new Point(0,0);
 			this.ListView.Size = this.Panels["Display"].Size;
 			this.ListView.SmallImageList = this._fsImageList.ImageList;
+			// Each show runs this again, so a handler is removed before it is added.
+			this.ListView.ItemActivate -= new EventHandler(this._listViewDirectory_ItemActivate);
 			this.ListView.ItemActivate += new EventHandler(this._listViewDirectory_ItemActivate);
 
 			// Init the toolbar.
@@ -579,11 +587,13 @@ namespace Zallatix.Windows.Forms
 			this._dropdownFilter.DropdownControl = new SortDropdownTree(_dropdownFilter);
 
 			(this._dropdownFilter.DropdownControl as SortDropdownTree).ComparerCollection = this.ComparerCollection;
+			this._dropdownFilter.ContentChanged -= new DropdownContentChangeHandler(SortSelectionChanged);
 			this._dropdownFilter.ContentChanged += new DropdownContentChangeHandler(SortSelectionChanged);
 			// The first comparer, Name in the default collection, is the initial sort; an empty
 			// collection would throw here.
 			CurrentComparer = this.ComparerCollection[0];
 			this._dropdownLocation.DropdownControl = new DirectoryDropdownTree(_dropdownLocation);
+			this._dropdownLocation.ContentChanged -= new DropdownContentChangeHandler(DirectorySelectionChanged);
 			this._dropdownLocation.ContentChanged +=new DropdownContentChangeHandler(DirectorySelectionChanged);
 			// _initialDirectory is never null after the constructor set the root, unless a
 			// subclass clears it.
@@ -632,9 +642,19 @@ namespace Zallatix.Windows.Forms
 		
 		protected override void Dispose( bool disposing )
 		{
-			// Free up all of the resouurces.
+			// Free up all of the resources: the controls, then the image lists and fonts made here.
 			
 			base.Dispose(disposing);
+			if(disposing && this._fsImageList != null)
+			{
+				this._fsImageList.ImageList.Dispose();
+				this._toolbarImageList.ImageList.Dispose();
+			}
+			if(disposing)
+			{
+				this._dropdownLocation.Font.Dispose();
+				this._dropdownFilter.Font.Dispose();
+			}
 		}
 
 		private void InitializeComponent()

@@ -101,11 +101,11 @@ namespace Zallatix.Windows.Forms
 			{
 				_filterIndex = value;
 				// FilterIndex is 1-based, values below 1 become 1, and the combo box index is
-				// FilterIndex - 1.
+				// FilterIndex - 1. An index past the entries chooses the first one.
 				if( _filterIndex < 1 )
 					_filterIndex = 1;
 				if( _filterIndex > comboBoxType.Items.Count )
-					comboBoxType.SelectedItem = 0;
+					comboBoxType.SelectedIndex = Math.Min( 0, comboBoxType.Items.Count - 1 );
 				else
 					comboBoxType.SelectedIndex = _filterIndex - 1;
 			}
@@ -193,15 +193,17 @@ namespace Zallatix.Windows.Forms
 		{
 			// Every panel registered so far moves down by the filter panel's height, and "Display"
 			// shrinks by the same amount. The filter panel is added only after the loop, so it
-			// stays at the top.
+			// stays at the top. Panels is null until the first show; a later show finds the panels
+			// moved already.
+			int height = Panels == null ? panelType.Height : 0;
 			base.InitializeDialog ();
 			foreach( string key in Panels.Keys )
 			{
 				Panel panel = Panels[ key ];
-				panel.Location = new Point( panel.Location.X, panel.Location.Y + panelType.Height );
+				panel.Location = new Point( panel.Location.X, panel.Location.Y + height );
 			}
 			Panel panel2 = Panels["Display"];
-			panel2.Size = new Size( panel2.Size.Width, panel2.Size.Height - panelType.Height );
+			panel2.Size = new Size( panel2.Size.Width, panel2.Size.Height - height );
 			this.ListView.Size = panel2.Size;
 			this.Panels.Add( "Filter", this.panelType );
 		}

@@ -84,15 +84,16 @@ namespace Zallatix.Windows.Forms
 		{
 			// This runs after the base method, so the filter panel also moves down by the name
 			// panel's height. The result from the top is file name, then filter, then the
-			// remaining panels.
+			// remaining panels. A later show finds the panels moved already.
+			int height = Panels == null ? panelFileName.Height : 0;
 			base.InitializeDialog ();
 			foreach( string key in Panels.Keys )
 			{
 				Panel panel = Panels[ key ];
-				panel.Location = new Point( panel.Location.X, panel.Location.Y + panelFileName.Height );
+				panel.Location = new Point( panel.Location.X, panel.Location.Y + height );
 			}
 			Panel panel2 = Panels["Display"];
-			panel2.Size = new Size( panel2.Size.Width, panel2.Size.Height - panelFileName.Height );
+			panel2.Size = new Size( panel2.Size.Width, panel2.Size.Height - height );
 			this.ListView.Size = panel2.Size;
 			this.Panels.Add( "FileName", this.panelFileName );
 		}

@@ -37,7 +37,7 @@ namespace Zallatix.Windows.Forms
 			this._treeImageList.Images.Add( new Bitmap( Assembly.GetExecutingAssembly().GetManifestResourceStream( "Zallatix.Windows.Forms.Images.SmallNoDot.gif" ) ) );
 			this._treeImageList.Images.Add( new Bitmap( Assembly.GetExecutingAssembly().GetManifestResourceStream( "Zallatix.Windows.Forms.Images.SmallBlackDot.gif" ) ) );
 			tree.ImageList = this._treeImageList;
-			tree.SelectedImageIndex = 0;
+			tree.ImageIndex = 0;
 			tree.SelectedImageIndex = 1;
 		}
 
@@ -50,7 +50,7 @@ namespace Zallatix.Windows.Forms
 			set
 			{
 				base.SelectedItem = value;
-				TreeNode node = value as TreeNode;
+				TreeNode node = this.FindNodeByTag( value );
 				this._comparer = node.Tag as System.Collections.IComparer;
 			}
 		}
@@ -141,10 +141,12 @@ namespace Zallatix.Windows.Forms
 
 			if ( this._comparerCollection != null )
 			{
-				foreach( string key in this._comparerCollection.Keys )
+				// By position, so that comparers under the same name each get their node.
+				for( int index = 0; index < this._comparerCollection.Count; index++ )
 				{
+					string key = this._comparerCollection.Keys[ index ];
 					node = new TreeNode( key );
-					node.Tag = this._comparerCollection[ key ];
+					node.Tag = this._comparerCollection[ index ];
 					tree.Nodes.Add( node );
 					if( node.Tag.Equals( comparer ) )
 						selectednode = node;

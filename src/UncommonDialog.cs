@@ -102,11 +102,12 @@ namespace Zallatix.Windows.Forms
 		}
 
 		/// <summary>
-		/// Runs on every ShowDialog call, so a second call adds the click handler again and
-		/// replaces the panel collection.
+		/// Runs on every ShowDialog call: the click handler is removed before it is added, so it
+		/// runs once a click, and the panel collection is replaced.
 		/// </summary>
 		protected virtual void InitializeDialog()
 		{
+			_toolbar.ButtonClick -= new ToolBarButtonClickEventHandler(ToolbarButtonClickHandler);
 			_toolbar.ButtonClick += new ToolBarButtonClickEventHandler(ToolbarButtonClickHandler);
 
 			_panels = new NamedPanelCollection();

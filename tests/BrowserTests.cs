@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -63,6 +65,11 @@ public class BrowserTests
 
 			Assert.Equal( "Size", sort.Text );
 			Assert.Equal( new[] { "y", "b.txt|03/07/24|100B", "c.txt|03/07/24|200B", "a.txt|03/07/24|300B" }, Dialogs.Rows( dialog ) );
+
+			SortDropdownTree sorter = (SortDropdownTree) sort.DropdownControl;
+			IComparer byName = (IComparer) ( (TreeView) sorter.Control ).Nodes[ 0 ].Tag;
+			sorter.SelectedItem = byName;
+			Assert.Same( byName, sorter.Comparer );
 		} );
 	}
 
@@ -147,16 +154,49 @@ public class BrowserTests
 		SelectionWatcher dialog = new SelectionWatcher();
 		dialog.InitialDirectory = _directory;
 		Dialogs.Run( dialog, delegate { Dialogs.Activate( dialog, "sub" ); } );
-		Assert.Equal( sub, dialog.Selected.FullName );
+		Assert.Equal( new[] { sub }, dialog.Heard );
 	}
 
-	private class SelectionWatcher : FileSystemBrowser
+	[Fact]
+	public void ASecondShowKeepsTheLayoutAndHearsEachTapAndClickOnce()
 	{
-		public FileSystemInfo Selected;
+		string file = Dialogs.MakeFile( _directory, "a.txt", 1 );
+		SelectionWatcher dialog = new SelectionWatcher();
+		dialog.InitialDirectory = _directory;
+		List<Rectangle> lists = new List<Rectangle>();
+		Dialogs.Run( dialog, delegate { lists.Add( Dialogs.Controls<ListView>( dialog )[ 0 ].Parent.Bounds ); } );
+		// Shown is raised on the first show alone.
+		Dialogs.WhenShown( dialog.Text, delegate
+		{
+			try
+			{
+				lists.Add( Dialogs.Controls<ListView>( dialog )[ 0 ].Parent.Bounds );
+				Dialogs.ClickToolbar( dialog, 0 );
+				Dialogs.Activate( dialog, "a.txt" );
+			}
+			finally
+			{
+				if( dialog.DialogResult == DialogResult.None )
+					Dialogs.MenuItem( dialog, "Cancel" ).PerformClick();
+			}
+		} );
+		Assert.Equal( DialogResult.OK, dialog.ShowDialog() );
+		Assert.Equal( lists[ 0 ], lists[ 1 ] );
+		Assert.Equal( new[] { "New Folder button", file }, dialog.Heard );
+	}
+
+	private class SelectionWatcher : OpenFileBrowser
+	{
+		public List<string> Heard = new List<string>();
 
 		public SelectionWatcher()
 		{
-			this.FileSystemElementSelected += delegate( object sender, FileSystemInfo info ) { this.Selected = info; };
+			this.FileSystemElementSelected += delegate( object sender, FileSystemInfo info ) { this.Heard.Add( info.FullName ); };
+		}
+
+		protected override void OnNewFolderButton()
+		{
+			this.Heard.Add( "New Folder button" );
 		}
 	}
 

@@ -44,6 +44,27 @@ public class ToolbarTests
 		} );
 	}
 
+	[Fact]
+	public void DeletingAFolderThatHoldsAFileKeepsItAndShowsWhy()
+	{
+		string full = Directory.CreateDirectory( Path.Combine( _directory, "full" ) ).FullName;
+		Dialogs.MakeFile( full, "x.txt", 1 );
+		Form failure = null;
+		Dialogs.Run( _dialog, delegate
+		{
+			Dialogs.Tap( _dialog, "full" );
+			Dialogs.WhenShown( "Delete", delegate( Form confirmation )
+			{
+				confirmation.DialogResult = DialogResult.Yes;
+				Dialogs.WhenShown( "Delete", delegate( Form box ) { failure = box; box.Close(); } );
+			} );
+			Dialogs.ClickToolbar( _dialog, 1 );
+			Assert.True( File.Exists( Path.Combine( full, "x.txt" ) ) );
+			Assert.Equal( new[] { "full", "a.txt|03/07/24|5B" }, Dialogs.Rows( _dialog ) );
+		} );
+		Assert.NotNull( failure );
+	}
+
 	[Theory]
 	[InlineData( "a.txt", "5" )]
 	[InlineData( "sub", "-folder-" )]

@@ -43,13 +43,13 @@ namespace Zallatix.Collections
 		{
 			string result = null;
 			string[] keys = this.BaseGetAllKeys();
-			foreach(string key in keys)
+			for(int index = 0; index < keys.Length; index++)
 			{
-				// Returns the first key whose comparer equals the argument, or null if none;
-				// throws on a key whose value is null.
-				if(this[key].Equals(comparer))
+				// Returns the key of the first comparer that equals the argument, or null if none;
+				// throws on an entry whose comparer is null. Read by position, as names may repeat.
+				if(this[index].Equals(comparer))
 				{
-					result = key;
+					result = keys[index];
 					break;
 				}
 			}
